@@ -60,7 +60,7 @@ public class PlayerNetwork : Photon.MonoBehaviour
 		if ( timer != null )
 		{
 			b_initialized = true;
-			timer.Mode = IsLocalPlayer ? TimerMode.LocalPlayer : TimerMode.RemotePlayer;
+			timer.Mode = IsLocalPlayer ? TimerMode.Local : TimerMode.Remote;
 			timer.MyPlayerNetwork = this;
 		}
 		else

@@ -1,0 +1,83 @@
+using UnityEngine;
+using System;
+using System.Collections;
+
+[Serializable]
+public class profile : MonoBehaviour{
+	public static bool b_tutorial;
+	public static string language = "english";
+	public static bool b_hiRes = true;
+	public static float f_soundVolume = 1;
+	public static string currentBuilding = String.Empty;
+	public static bool b_ready;
+	public static bool b_newGame;
+	public static bool b_demo;
+	public static Hashtable h_saveData = new Hashtable();
+	public static string s_season = "Spring";
+	public static string s_weather = "Sunny";
+	public static int i_seconds;
+	public static string s_character = "Girl";
+	static AudioClip[] ac_clips = new AudioClip[0];
+	// The values a slot keeps, each stored under its name followed by the slot index.
+	static string[] s_slotKeys = {"i_seconds", "s_character", "s_season", "s_weather"};
+	public AudioClip[] ac_sounds;
+	public int i_currentSaveIdx;
+	float f_time;
+	public virtual void Awake (){
+		// The profile lives across levels, since it counts the play time.
+		DontDestroyOnLoad (gameObject);
+		if (ac_sounds != null) ac_clips = ac_sounds;
+		h_saveData = new Hashtable();
+		for (int l = 0; l <= 4; l++){
+			foreach (string s in s_slotKeys){
+				if (PlayerPrefs.HasKey (s + l)) h_saveData [s + l] = PlayerPrefs.GetString (s + l);
+			}
+		}
+	}
+	public virtual void Update (){
+		if (!b_ready) return;
+		f_time += Time.deltaTime;
+		if (f_time >= 1){
+			f_time -= 1;
+			i_seconds++;
+		}
+	}
+	public virtual void SaveGame ( int ai_slot){
+		h_saveData ["i_seconds" + ai_slot] = i_seconds.ToString ();
+		h_saveData ["s_character" + ai_slot] = s_character;
+		h_saveData ["s_season" + ai_slot] = s_season;
+		h_saveData ["s_weather" + ai_slot] = s_weather;
+		foreach (string s in s_slotKeys) PlayerPrefs.SetString (s + ai_slot, (string)h_saveData [s + ai_slot]);
+		PlayerPrefs.Save ();
+	}
+	public virtual void LoadGame ( int ai_slot){
+		i_currentSaveIdx = ai_slot;
+		i_seconds = int.Parse ((string)h_saveData ["i_seconds" + ai_slot]);
+		s_character = (string)h_saveData ["s_character" + ai_slot];
+		s_season = (string)h_saveData ["s_season" + ai_slot];
+		s_weather = (string)h_saveData ["s_weather" + ai_slot];
+		GoTo ("Farm");
+	}
+	public virtual void NewGame (){
+		i_seconds = 0;
+		s_season = "Spring";
+		s_weather = "Sunny";
+		b_tutorial = true;
+		b_newGame = true;
+		GoTo ("Stable");
+	}
+	public virtual void GoTo ( string as_level){
+		levelLoader loader = (levelLoader)FindObjectOfType (typeof(levelLoader));
+		loader.LoadLevelName (as_level);
+	}
+	// Plays the named clip where it is heard and returns its length, so callers can wait for it.
+	public static float PlayAudioClip ( string as_name, Vector3 av_position, float af_volume){
+		foreach (AudioClip clip in ac_clips){
+			if (clip.name == as_name){
+				AudioSource.PlayClipAtPoint (clip, av_position, af_volume);
+				return clip.length;
+			}
+		}
+		return 0;
+	}
+}

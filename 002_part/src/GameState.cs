@@ -1,0 +1,1 @@
+public enum GameState { Waiting, Countdown, Race, End }

@@ -1,0 +1,1 @@
+public enum HorseAnimState { Idle, Walk, Run, Jump }

@@ -1,0 +1,1 @@
+public enum PlayerNetwork_Status { HORSE_END_RACE }

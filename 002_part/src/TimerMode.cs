@@ -1,0 +1,1 @@
+public enum TimerMode { Local, Remote }

@@ -1,0 +1,1 @@
+public enum TimerState { None, Counting, Ended }

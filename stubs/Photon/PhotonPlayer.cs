@@ -1,0 +1,7 @@
+// Stand-in for Photon PUN's PhotonPlayer: a player in the room.
+public class PhotonPlayer
+{
+	public int ID;
+	public string name;
+	public PhotonPlayer(int id, string name) { ID = id; this.name = name; }
+}
