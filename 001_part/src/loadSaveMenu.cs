@@ -108,9 +108,8 @@ public class loadSaveMenu : MonoBehaviour{
 					i = m / 3600;
 					m = m - i * 3600;
 					h = m / 60;
-					// Only the remainder after whole hours is checked, so a slot with exactly
-					// whole hours, such as 3600 s, shows as empty.
-					if (m == 0) s = dictionary.GetWord ("M_Empty", profile.language, 2);
+					// A slot is empty only when it holds no play time at all.
+					if (i == 0 && m == 0) s = dictionary.GetWord ("M_Empty", profile.language, 2);
 					else{
 						s = "0" + i;
 						// This keeps the last two digits, giving zero-padded hours and minutes.
@@ -123,7 +122,7 @@ public class loadSaveMenu : MonoBehaviour{
 						GUI.Label (new Rect(94, 290 + l * 80, 64, 64), w, "buttonEmpty");
 					}
 					// When saving every slot is clickable; when loading only non-empty slots are.
-					GUI.enabled = !b_loadSave || (b_loadSave && m != 0);
+					GUI.enabled = !b_loadSave || (b_loadSave && (i != 0 || m != 0));
 					if (GUI.Button (new Rect(10, 290 + l * 80, 530, 70), s, "buttonEmpty")){
 						StartCoroutine(Button (l));
 					}
@@ -144,7 +143,7 @@ public class loadSaveMenu : MonoBehaviour{
 					i = m / 3600;
 					m = m - i * 3600;
 					h = m / 60;
-					if (m == 0) s = dictionary.GetWord ("M_Empty", profile.language, 2);
+					if (i == 0 && m == 0) s = dictionary.GetWord ("M_Empty", profile.language, 2);
 					else{
 						s = "0" + i;
 						s = s.Substring (s.Length - 2, 2) + ":";
@@ -155,7 +154,7 @@ public class loadSaveMenu : MonoBehaviour{
 						w = x == "Girl" ? t_girl : t_boy;
 						GUI.Label (new Rect(94, 240 + l * 70, 64, 64), w, "buttonEmpty");
 					}
-					GUI.enabled = !b_loadSave || (b_loadSave && m != 0);
+					GUI.enabled = !b_loadSave || (b_loadSave && (i != 0 || m != 0));
 					if (GUI.Button (new Rect(10, 240 + l * 70, 530, 70), s, "buttonEmpty")){
 						StartCoroutine(Button (l));
 					}
@@ -182,6 +181,10 @@ public class loadSaveMenu : MonoBehaviour{
 				GUI.enabled = true;
 			}
 		}
+	}
+	public virtual void BtnEsc (){
+		go_parent.SetActive (true);
+		gameObject.SetActive (false);
 	}
 	public virtual IEnumerator Button ( int ai_idx){
 		float f_length;

@@ -17,16 +17,13 @@ public class profile : MonoBehaviour{
 	public static string s_weather = "Sunny";
 	public static int i_seconds;
 	public static string s_character = "Girl";
-	static AudioClip[] ac_clips = new AudioClip[0];
 	// The values a slot keeps, each stored under its name followed by the slot index.
 	static string[] s_slotKeys = {"i_seconds", "s_character", "s_season", "s_weather"};
-	public AudioClip[] ac_sounds;
 	public int i_currentSaveIdx;
 	float f_time;
 	public virtual void Awake (){
 		// The profile lives across levels, since it counts the play time.
 		DontDestroyOnLoad (gameObject);
-		if (ac_sounds != null) ac_clips = ac_sounds;
 		h_saveData = new Hashtable();
 		for (int l = 0; l <= 4; l++){
 			foreach (string s in s_slotKeys){
@@ -70,14 +67,12 @@ public class profile : MonoBehaviour{
 		levelLoader loader = (levelLoader)FindObjectOfType (typeof(levelLoader));
 		loader.LoadLevelName (as_level);
 	}
-	// Plays the named clip where it is heard and returns its length, so callers can wait for it.
+	// Plays the clip from Resources/Sounds at the given place and returns its length, so callers can
+	// wait for it to finish.
 	public static float PlayAudioClip ( string as_name, Vector3 av_position, float af_volume){
-		foreach (AudioClip clip in ac_clips){
-			if (clip.name == as_name){
-				AudioSource.PlayClipAtPoint (clip, av_position, af_volume);
-				return clip.length;
-			}
-		}
-		return 0;
+		AudioClip ac_clip = (AudioClip)Resources.Load ("Sounds/" + as_name);
+		if (ac_clip == null) return 0;
+		AudioSource.PlayClipAtPoint (ac_clip, av_position, af_volume);
+		return ac_clip.length;
 	}
 }

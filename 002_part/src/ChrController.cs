@@ -56,17 +56,17 @@ public class ChrController : MonoBehaviour
 		
 		if ( moveInput.z != 0 ) // acceleration is based on input ( v ) and can be deactivated with 0
 		{
-			if ( currentSpeed < currentMaxSpeed )
+			if ( currentSpeed <= currentMaxSpeed )
 			{
 				// Speed only ever rises up to the current cap. A negative input lowers it toward
-				// zero, so the horse never goes backwards.
+				// zero, also from the cap itself, so the horse never goes backwards.
 				currentSpeed = Mathf.Clamp(currentSpeed + (accel * Time.deltaTime * Mathf.Sign(moveInput.z)), 0, currentMaxSpeed);
 			}
 			else if ( currentSpeed > currentMaxSpeed )
 			{
 				// After the cap drops, for example after a boost ends, speed eases down toward the
-				// new cap rather than snapping to it.
-				currentSpeed = Mathf.Clamp(currentSpeed - (accel * Time.deltaTime * Mathf.Sign(moveInput.z)), currentMaxSpeed, acceleratedSpeed);
+				// new cap rather than snapping to it, whichever way the input points.
+				currentSpeed = Mathf.Clamp(currentSpeed - (accel * Time.deltaTime), currentMaxSpeed, acceleratedSpeed);
 			}
 		}
 		else // decceleration is not based on input

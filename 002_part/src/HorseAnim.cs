@@ -119,12 +119,14 @@ public class HorseAnim : MonoBehaviour
 	
 	private IEnumerator Jump()
 	{
+		CancelInvoke("LowerCollider");
 		tr_bodyCollider.localPosition = v_bodyHigh;
 		
 		yield return new WaitForSeconds( anim[s_jumpAnim].length );
 		
-		// f_jumpTimer is never raised, so it lerps with the timer's current value.
-		tr_bodyCollider.localPosition = Vector3.Lerp(v_bodyLow, v_bodyHigh, f_jumpTimer);
+		// The collider comes down from the raised height over the next frames.
+		f_jumpTimer = 1f;
+		InvokeRepeating("LowerCollider", 0f, 0.02f);
 		SetState(HorseAnimState.Run);
 	}
 	

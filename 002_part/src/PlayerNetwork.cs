@@ -176,8 +176,7 @@ public class PlayerNetwork : Photon.MonoBehaviour
 	private IEnumerator WaitForHorseSetup( string as_type )
 	{
 		float f_timeOut = 0f;
-		// Hitting the timeout only logs a warning, once for every 0.1 s step after 10 s. The loop
-		// keeps waiting until horseSetup exists.
+		// After 10 s without horseSetup it warns once and gives up.
 		while ( !horseSetup )
 		{
 			f_timeOut += 0.1f;
@@ -186,6 +185,7 @@ public class PlayerNetwork : Photon.MonoBehaviour
 			if ( f_timeOut > 10f )
 			{
 				Debug.LogWarning("TimeOut on horse setup");
+				yield break;
 			}
 		}
 		

@@ -41,7 +41,7 @@ namespace UnityEngine
 
 		public static string SceneText()
 		{
-			var sb = new StringBuilder();
+			var sb = new StringBuilder("Screen " + Screen.width + "x" + Screen.height + " " + Screen.orientation + "\n");
 			foreach (var g in all.Where(g => g.transform.parent == null).ToList()) Describe(sb, g.transform, "");
 			return sb.ToString();
 		}
@@ -50,6 +50,9 @@ namespace UnityEngine
 		{
 			var g = t.gameObject;
 			sb.Append(indent + g.name + (g.activeSelf ? "" : " (inactive)") + " at " + t.position);
+			if (t.localRotation.w < 0.99999f) sb.Append(" rotation " + t.eulerAngles);
+			if (t.GetComponent<Camera>() != null) sb.Append(" fieldOfView " + t.GetComponent<Camera>().fieldOfView.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
+			if (t.GetComponent<Light>() != null) sb.Append(" intensity " + t.GetComponent<Light>().intensity.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
 			var m = t.GetComponent<Renderer>()?.material;
 			if (m != null) sb.Append(" colour " + m.color + string.Concat(m.floats.Select(f => " " + f.Key + "=" + f.Value.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture))));
 			var a = t.GetComponent<Animation>();
