@@ -203,7 +203,7 @@ public static class Scenes
 	{
 		PhotonNetwork.secondClient = true;
 		Box("Ground", null, new Vector3(0, -0.5f, 0), new Vector3(400, 1, 400));
-		Box("Mud", null, new Vector3(11, -0.49f, -35.5f), new Vector3(8, 1, 8), "SlowingSurface");
+		Box("Mud", null, new Vector3(48, -0.49f, -53.5f), new Vector3(8, 1, 8), "SlowingSurface");
 		Box("Hurdle", null, new Vector3(26.5f, 0.8f, 19.5f), new Vector3(1, 1.6f, 8), "Obstacle", true);
 		Box("HurdleTop", null, new Vector3(26.5f, 2.55f, 19.5f), new Vector3(1, 1.9f, 8), "ObstacleEvade", true);
 		Box("Roof", null, new Vector3(8, 3.25f, 13), new Vector3(8, 0.5f, 8));
