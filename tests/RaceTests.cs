@@ -199,12 +199,12 @@ public class RaceTests
 		var chariot = racer.Find("Chariot");
 		Host.Axis("Vertical", 0);
 		Host.Run(0.1f);
-		Assert.Equal(0f, chariot.forward.y, 2);
+		Assert.Equal(0f, chariot.TransformDirection(Vector3.forward).y, 2);
 		var bump = Host.Find("Mud").transform;
 		bump.position = chariot.TransformPoint(0, 0, -2.5f) + new Vector3(0, -0.2f, 0);
 		var front = racer.Find("FrontPoint");
 		Host.Run(0.3f);
-		Assert.InRange(-chariot.forward.y, 0.25f, 0.35f);
+		Assert.InRange(-chariot.TransformDirection(Vector3.forward).y, 0.25f, 0.35f);
 		bump.position = front.position + new Vector3(0, -0.3f, 0);
 		Host.Run(0.3f);
 		Assert.Equal(0.2f, front.position.y, 2);

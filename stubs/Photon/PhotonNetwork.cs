@@ -4,7 +4,7 @@
 // receives what the view sends (RPCs to Others, the observed stream).
 using UnityEngine;
 
-public enum PhotonTargets { All, Others }
+public enum PhotonTargets { Others }
 
 public static class PhotonNetwork
 {

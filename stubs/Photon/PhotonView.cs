@@ -12,15 +12,11 @@ public class PhotonView : Photon.MonoBehaviour
 	[System.NonSerialized] internal List<PhotonView> copies = new List<PhotonView>();
 	float nextSend;
 
+	// Others are the copies of this view on the other clients.
 	public void RPC(string methodName, PhotonTargets target, params object[] parameters)
 	{
-		if (target == PhotonTargets.All) Call(this, methodName, parameters);
-		foreach (var copy in copies) if (copy) Call(copy, methodName, parameters);
-	}
-
-	static void Call(PhotonView view, string methodName, object[] parameters)
-	{
-		foreach (var c in view.gameObject.components.ToArray()) Host.Call(c, methodName, parameters);
+		foreach (var copy in copies)
+			if (copy) foreach (var c in copy.gameObject.components.ToArray()) Host.Call(c, methodName, parameters);
 	}
 
 	void Update()

@@ -17,7 +17,6 @@ namespace UnityEngine
 		public Material() { }
 		public Material(Material source) { name = source.name; color = source.color; floats = new SortedDictionary<string, float>(source.floats); }
 		public void SetFloat(string property, float value) { floats[property] = value; }
-		public float GetFloat(string property) { return floats.TryGetValue(property, out float v) ? v : 0; }
 	}
 
 	public class Renderer : Component

@@ -53,7 +53,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return (Transform)components[0]; } }
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy { get { return active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
@@ -122,7 +121,6 @@ namespace UnityEngine
 		public void SendMessage(string method, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver) { gameObject.SendMessage(method, value, options); }
 		public void SendMessageUpwards(string method, SendMessageOptions options) { gameObject.SendMessageUpwards(method, null, options); }
 		public void SendMessageUpwards(string method, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver) { gameObject.SendMessageUpwards(method, value, options); }
-		public void BroadcastMessage(string method, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver) { gameObject.BroadcastMessage(method, value, options); }
 		// Called on the copy after Instantiate has copied the fields, for state that must not be shared.
 		internal virtual void OnCloned() { }
 	}
@@ -148,7 +146,6 @@ namespace UnityEngine
 		[NonSerialized] internal List<Host.Invocation> invokes = new List<Host.Invocation>();
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartRoutine(this, routine); }
-		public void StopAllCoroutines() { Host.StopRoutines(this); }
 		public void Invoke(string method, float time) { InvokeRepeating(method, time, -1); }
 		public void InvokeRepeating(string method, float time, float rate)
 		{

@@ -12,7 +12,7 @@ namespace UnityEngine
 	[Flags]
 	public enum RigidbodyConstraints
 	{
-		None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
+		None = 0, FreezePositionX = 2, FreezePositionZ = 8,
 		FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64
 	}
 
@@ -67,7 +67,6 @@ namespace UnityEngine
 			if (isKinematic) return;
 			if (useGravity) velocity.y -= 9.81f * dt;
 			if (Frozen(RigidbodyConstraints.FreezePositionX)) velocity.x = 0;
-			if (Frozen(RigidbodyConstraints.FreezePositionY)) velocity.y = 0;
 			if (Frozen(RigidbodyConstraints.FreezePositionZ)) velocity.z = 0;
 			if (Frozen(RigidbodyConstraints.FreezeRotationY)) angularVelocity.y = 0;
 			transform.position += velocity * dt;
