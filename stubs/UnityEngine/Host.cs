@@ -88,10 +88,10 @@ namespace UnityEngine
 			Console.WriteLine(s);
 		}
 
-		static IEnumerable<MonoBehaviour> Live()
-		{
-			return all.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(m => m.enabled && m.awoken).ToList();
-		}
+		// The components of the objects that are active in the scene, as a snapshot.
+		internal static List<T> Active<T>() { return all.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToList(); }
+
+		static IEnumerable<MonoBehaviour> Live() { return Active<MonoBehaviour>().Where(m => m.enabled && m.awoken).ToList(); }
 
 		static bool IsLive(MonoBehaviour m) { return !m.destroyed && m.enabled && m.gameObject.activeInHierarchy; }
 
@@ -107,7 +107,7 @@ namespace UnityEngine
 			Each("FixedUpdate");
 			Physics.Step(Time.fixedDeltaTime);
 			Each("Update");
-			foreach (var m in all.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList())
+			foreach (var m in Active<MonoBehaviour>())
 				foreach (var inv in m.invokes.ToList())
 				{
 					if (!m.invokes.Contains(inv) || Time.time + 1e-4f < inv.due) continue;
@@ -142,12 +142,12 @@ namespace UnityEngine
 
 		public static void SendToAll(string method, params object[] args)
 		{
-			foreach (var m in all.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList()) Call(m, method, args);
+			foreach (var m in Active<MonoBehaviour>()) Call(m, method, args);
 		}
 
 		static void WakeAll()
 		{
-			foreach (var m in all.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(m => !m.awoken).ToList()) Wake(m);
+			foreach (var m in Active<MonoBehaviour>().Where(m => !m.awoken).ToList()) Wake(m);
 		}
 
 		internal static void Wake(MonoBehaviour m)

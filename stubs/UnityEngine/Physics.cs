@@ -91,13 +91,11 @@ namespace UnityEngine
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance) { return Cast(origin, direction, out hit, distance, -5, null); }
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance, int layerMask) { return Cast(origin, direction, out hit, distance, layerMask, null); }
 
-		static IEnumerable<BoxCollider> Boxes() { return Host.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<BoxCollider>()).ToList(); }
-
 		internal static bool Cast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance, int layerMask, Rigidbody ignore)
 		{
 			hit = new RaycastHit { distance = float.MaxValue };
 			direction.Normalize();
-			foreach (var box in Boxes())
+			foreach (var box in Host.Active<BoxCollider>())
 			{
 				if (box.isTrigger || (layerMask & (1 << box.gameObject.layer)) == 0 || (ignore != null && box.attachedRigidbody == ignore)) continue;
 				// Slab test in the box's own space; the ray's parameter is the same in both spaces.
@@ -125,8 +123,8 @@ namespace UnityEngine
 
 		internal static void Step(float dt)
 		{
-			foreach (var body in Host.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Rigidbody>()).ToList()) body.Step(dt);
-			var boxes = Boxes().ToList();
+			foreach (var body in Host.Active<Rigidbody>()) body.Step(dt);
+			var boxes = Host.Active<BoxCollider>();
 			var world = boxes.Select(b => { b.WorldBox(out Vector3 min, out Vector3 max); return (min, max); }).ToList();
 			for (int i = 0; i < boxes.Count; i++)
 				for (int j = i + 1; j < boxes.Count; j++)
