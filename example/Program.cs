@@ -36,7 +36,7 @@ public static class Program
 			case "click": Host.Click(F(c[1]), F(c[2])); Host.Run(0.02f); break;
 			case "key": Host.Key(c[1]); Host.Run(0.02f); break;
 			case "axis": Host.Axis(c[1], F(c[2])); break;
-			case "send": Find(c[1]).SendMessage(c[2], c.Length > 3 ? c[3] : null); break;
+			case "send": Find(c[1]).SendMessage(c[2], c.Length < 4 ? null : int.TryParse(c[3], out int n) ? n : c[3]); break;
 			case "active": Find(c[1]).SetActive(bool.Parse(c[2])); break;
 			case "move": Find(c[1]).transform.position = new Vector3(F(c[2]), F(c[3]), F(c[4])); break;
 			case "load": Application.LoadLevel(c[1]); Host.Run(0.02f); break;
