@@ -23,6 +23,11 @@ public class RaceTests
 		Assert.True(remote.rigidbody.isKinematic);
 		Assert.Equal(3, Meshes(local).Split(',').Length);
 		Assert.Equal(Meshes(local), Meshes(remote));
+		// A player who joins after another left gets an ID past the start positions.
+		PhotonNetwork.player = new PhotonPlayer(3, "Player 3");
+		PhotonNetwork.Instantiate("PlayerNetwork", Vector3.zero, Quaternion.identity, 0);
+		Host.Run(0.1f);
+		Assert.Equal(4, Host.Components<Timer>().Length);
 	}
 
 	[Fact]
@@ -190,6 +195,13 @@ public class RaceTests
 		Host.Axis("Vertical", 1);
 		Host.Run(4f);
 		Assert.Equal(45f, cam.camera.fieldOfView, 1);
+		// Without a CameraTarget child the camera follows the racer itself.
+		Play.Start("Race");
+		GameNetworkMgr.instance.playerPrefab.transform.Find("CameraTarget").name = "Target";
+		Host.Run(3f);
+		cam = Host.Find("Main Camera").transform;
+		Assert.Same(Play.Racer(true).transform, cam.GetComponent<SmoothFollowMulti>().target);
+		Assert.Equal(40f, cam.camera.fieldOfView, 0);
 	}
 
 	[Fact]
@@ -214,6 +226,11 @@ public class RaceTests
 		Host.Axis("Vertical", 1);
 		Host.Run(0.5f);
 		Assert.NotEqual(turn, wheel.localRotation);
+		// Over open ground the rear tilts down no further than 30 degrees.
+		Host.Find("Ground").SetActive(false);
+		bump.gameObject.SetActive(false);
+		Host.Run(0.1f);
+		Assert.Equal(0.5f, chariot.TransformDirection(Vector3.forward).y, 2);
 	}
 
 	[Fact]

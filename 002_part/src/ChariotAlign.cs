@@ -38,7 +38,7 @@ public class ChariotAlign : MonoBehaviour
 			b = Physics.Raycast(v, Vector3.up * -1, f_chariotHeight);
 			temp = tr.localRotation.eulerAngles;
 
-			if ( !b && temp.x > -30 )
+			if ( !b && (temp.x > 180 ? temp.x - 360 : temp.x) > -30 )
 			{
 				temp.x--;
 				tr.localRotation = Quaternion.Euler(temp);

@@ -27,6 +27,7 @@ public class ChrPlayerInput : MonoBehaviour
 		if ( controller == null )
 		{
 			Destroy(this);
+			return;
 		}
 		
 		controller.enabled = false;

@@ -202,7 +202,7 @@ public class Competitior : MonoBehaviour
 		{
 			if(lapTimes[i] > 0)
 			{
-				GUILayout.Label(string.Format("Lap {0}: {1:0.000}", i, FmtTime(lapTimes[i])));
+				GUILayout.Label(string.Format("Lap {0}: {1:0.000}", i + 1, FmtTime(lapTimes[i])));
 			}
 		}
 

@@ -35,7 +35,7 @@ public class PlayerNetwork : Photon.MonoBehaviour
 	private void Start()
 	{
 		// Photon player IDs start at 1, so ID 1 takes start slot 0. An ID larger than the number
-		// of start positions throws here.
+		// of start positions wraps around to the first slots.
 		player = photonView.owner;
 		myID = player.ID;
 		s_playerName = player.name;
@@ -46,8 +46,8 @@ public class PlayerNetwork : Photon.MonoBehaviour
 		Global.l_players.Add( new SMCMultiPlayer(player) );
 		
 		GameObject go_player = Instantiate(GameNetworkMgr.instance.playerPrefab, 
-										GameNetworkMgr.instance.tr_startPositions[myID-1].position, 
-										GameNetworkMgr.instance.tr_startPositions[myID-1].rotation)
+										GameNetworkMgr.instance.tr_startPositions[(myID-1) % GameNetworkMgr.instance.tr_startPositions.Length].position, 
+										GameNetworkMgr.instance.tr_startPositions[(myID-1) % GameNetworkMgr.instance.tr_startPositions.Length].rotation)
 							as GameObject;
 		
 		PlayerSetup playerSetup = go_player.GetComponent<PlayerSetup>();

@@ -38,6 +38,7 @@ public class SmoothFollowMulti : MonoBehaviour
 	{
 		tr = transform;
 		myCam = camera;
+		currentFOV = myCam.fieldOfView;
 		
 		wasSetup = false;
 	}
@@ -45,9 +46,9 @@ public class SmoothFollowMulti : MonoBehaviour
 	void Setup()
 	{
 		wasSetup = true;
-		// Setup runs lazily on the first LateUpdate with a target, so the target must already sit
-		// under a parent that carries a ChrController.
-		myController = target.parent.GetComponent<ChrController>();
+		// Setup runs lazily on the first LateUpdate with a target. The ChrController sits on the
+		// target's parent, or on the target itself when it has none.
+		myController = (target.parent != null ? target.parent : target).GetComponent<ChrController>();
 	}
 	
 	void LateUpdate()
