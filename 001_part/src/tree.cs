@@ -51,9 +51,9 @@ public class tree : MonoBehaviour
 
     private float f_time;
 
-    private float f_winterDelay1;
+    private float f_winterDelayLeft;
 
-    private float f_summerDelay1;
+    private float f_summerDelayLeft;
 
     private float f_winterDelay;
 
@@ -65,18 +65,16 @@ public class tree : MonoBehaviour
     {
         // Trees under a parent whose name contains "_ios" have no BranchA and no sway animation;
         // every BranchA access below is guarded by this flag.
-        b_ios = ((transform.parent).name.Contains("_ios"));
+        b_ios = transform.parent.name.Contains("_ios");
         prof = GameObject.Find("profile");
         properties = (profile)prof.GetComponent(typeof(profile));
-        f_winterDelay1 = f_winterDelay;
-        f_summerDelay1 = f_summerDelay;
+        f_winterDelayLeft = f_winterDelay;
+        f_summerDelayLeft = f_summerDelay;
         // ShadowRoot is a sibling under the same parent, not a child. If none is found and
         // b_rotate is set, Update throws on the null reference.
-        IEnumerator enumerator = transform.parent.GetEnumerator();
-        while (enumerator.MoveNext())
+        foreach (Transform child in transform.parent)
         {
-            Transform child = (Transform)enumerator.Current;
-            if ((child).name == "ShadowRoot")
+            if (child.name == "ShadowRoot")
             {
                 tr_shadowRoot = child;
             }
@@ -84,131 +82,81 @@ public class tree : MonoBehaviour
         // Season cross-fades and weather-driven sway only run inside the Farm building; elsewhere
         // the tree keeps its starting look and plain Wind.
         b_seasonFade = profile.currentBuilding == "Farm";
-        tr_treeTrunk = (transform).Find("TreeAMesh");
+        tr_treeTrunk = transform.Find("TreeAMesh");
         if (!b_ios)
         {
-            tr_treeBranchA = (transform).Find("BranchA");
+            tr_treeBranchA = transform.Find("BranchA");
         }
-        tr_treeBranchB = (transform).Find("BranchB");
+        tr_treeBranchB = transform.Find("BranchB");
         s_season = profile.s_season;
         s_weather = profile.s_weather;
         // Seeds the shadow clock from the profile's seconds, so the shadow angle starts in step
         // with the game time.
         f_time = profile.i_seconds;
-        string season = s_season;
-        
         // Snaps straight to the season's end state with no fade. BranchA is the winter/spring
         // foliage and BranchB the summer/fall foliage; the hidden one gets alpha 0 and is
         // deactivated.
-        if (season == "Winter") 
+        if (s_season == "Winter") 
         {
-            (tr_treeTrunk).renderer.material.SetFloat("_Diff2Diff", 1);
+            tr_treeTrunk.renderer.material.SetFloat("_Diff2Diff", 1);
             if (!b_ios)
             {
-                
-                int alphaA = (1);
-                
-                Color colorA = (tr_treeBranchA).renderer.material.color;
-                
-                
-                float newAlphaA = alphaA;
-                colorA.a = newAlphaA;
-                (tr_treeBranchA).renderer.material.color = colorA;
-                (tr_treeBranchA).renderer.material.SetFloat("_Diff2Diff", 0);
+                Color colorA = tr_treeBranchA.renderer.material.color;
+                colorA.a = 1;
+                tr_treeBranchA.renderer.material.color = colorA;
+                tr_treeBranchA.renderer.material.SetFloat("_Diff2Diff", 0);
             }
-            
-            int alphaB = (0);
-            
-            Color colorB = (tr_treeBranchB).renderer.material.color;
-            
-            
-            float newAlphaB = alphaB;
-            colorB.a = newAlphaB;
-            (tr_treeBranchB).renderer.material.color = colorB;
-            (tr_treeBranchB).gameObject.SetActive(false);
+            Color colorB = tr_treeBranchB.renderer.material.color;
+            colorB.a = 0;
+            tr_treeBranchB.renderer.material.color = colorB;
+            tr_treeBranchB.gameObject.SetActive(false);
         }
-        else if (season == "Spring") 
+        else if (s_season == "Spring") 
         {
             if (!b_ios)
             {
-                
-                int alphaA = (1);
-                
-                Color colorA = (tr_treeBranchA).renderer.material.color;
-                
-                
-                float newAlphaA = alphaA;
-                colorA.a = newAlphaA;
-                (tr_treeBranchA).renderer.material.color = colorA;
-                (tr_treeBranchA).renderer.material.SetFloat("_Diff2Diff", 1);
+                Color colorA = tr_treeBranchA.renderer.material.color;
+                colorA.a = 1;
+                tr_treeBranchA.renderer.material.color = colorA;
+                tr_treeBranchA.renderer.material.SetFloat("_Diff2Diff", 1);
             }
-            
-            int alphaB = (0);
-            
-            Color colorB = (tr_treeBranchB).renderer.material.color;
-            
-            
-            float newAlphaB = alphaB;
-            colorB.a = newAlphaB;
-            (tr_treeBranchB).renderer.material.color = colorB;
-            (tr_treeBranchB).gameObject.SetActive(false);
+            Color colorB = tr_treeBranchB.renderer.material.color;
+            colorB.a = 0;
+            tr_treeBranchB.renderer.material.color = colorB;
+            tr_treeBranchB.gameObject.SetActive(false);
         }
-        else if (season == "Summer") 
+        else if (s_season == "Summer") 
         {
             if (!b_ios)
             {
-                
-                int alphaA = (0);
-                
-                Color colorA = (tr_treeBranchA).renderer.material.color;
-                
-                
-                float newAlphaA = alphaA;
-                colorA.a = newAlphaA;
-                (tr_treeBranchA).renderer.material.color = colorA;
-                (tr_treeBranchA).gameObject.SetActive(false);
+                Color colorA = tr_treeBranchA.renderer.material.color;
+                colorA.a = 0;
+                tr_treeBranchA.renderer.material.color = colorA;
+                tr_treeBranchA.gameObject.SetActive(false);
             }
-            
-            int alphaB = (1);
-            
-            Color colorB = (tr_treeBranchB).renderer.material.color;
-            
-            
-            float newAlphaB = alphaB;
-            colorB.a = newAlphaB;
-            (tr_treeBranchB).renderer.material.color = colorB;
-            (tr_treeBranchB).renderer.material.SetFloat("_Diff2Diff", 0);
+            Color colorB = tr_treeBranchB.renderer.material.color;
+            colorB.a = 1;
+            tr_treeBranchB.renderer.material.color = colorB;
+            tr_treeBranchB.renderer.material.SetFloat("_Diff2Diff", 0);
         }
-        else if (season == "Fall") 
+        else if (s_season == "Fall") 
         {
             if (!b_ios)
             {
-                
-                int alphaA = (0);
-                
-                Color colorA = (tr_treeBranchA).renderer.material.color;
-                
-                
-                float newAlphaA = alphaA;
-                colorA.a = newAlphaA;
-                (tr_treeBranchA).renderer.material.color = colorA;
-                (tr_treeBranchA).gameObject.SetActive(false);
+                Color colorA = tr_treeBranchA.renderer.material.color;
+                colorA.a = 0;
+                tr_treeBranchA.renderer.material.color = colorA;
+                tr_treeBranchA.gameObject.SetActive(false);
             }
-            
-            int alphaB = (1);
-            
-            Color colorB = (tr_treeBranchB).renderer.material.color;
-            
-            
-            float newAlphaB = alphaB;
-            colorB.a = newAlphaB;
-            (tr_treeBranchB).renderer.material.color = colorB;
-            (tr_treeBranchB).renderer.material.SetFloat("_Diff2Diff", 1);
+            Color colorB = tr_treeBranchB.renderer.material.color;
+            colorB.a = 1;
+            tr_treeBranchB.renderer.material.color = colorB;
+            tr_treeBranchB.renderer.material.SetFloat("_Diff2Diff", 1);
         }
         
         if (!b_ios)
         {
-            (transform).animation.wrapMode = WrapMode.Loop;
+            transform.animation.wrapMode = WrapMode.Loop;
             if (b_seasonFade)
             {
                 s_currentAnim = GetWeatherAnim(s_weather);
@@ -220,7 +168,7 @@ public class tree : MonoBehaviour
             // A random delay of up to one second offsets each tree's loop so neighbouring trees do
             // not sway in lockstep.
             yield return new WaitForSeconds(UnityEngine.Random.Range(0f, 1f));
-            (transform).animation.Play(s_currentAnim);
+            transform.animation.Play(s_currentAnim);
         }
     }
 
@@ -254,9 +202,9 @@ public class tree : MonoBehaviour
         }
         // The winter delay holds back the fade-out of BranchB. With the default f_winterDelay of
         // 0, the fade starts on the first frame.
-        if (b_winter && f_winterDelay1 > 0)
+        if (b_winter && f_winterDelayLeft > 0)
         {
-            f_winterDelay1 -= Time.deltaTime;
+            f_winterDelayLeft -= Time.deltaTime;
         }
         if (b_winter)
         {
@@ -266,9 +214,9 @@ public class tree : MonoBehaviour
         {
             Spring();
         }
-        if (b_summer && f_summerDelay1 > 0)
+        if (b_summer && f_summerDelayLeft > 0)
         {
-            f_summerDelay1 -= Time.deltaTime;
+            f_summerDelayLeft -= Time.deltaTime;
         }
         if (b_summer)
         {
@@ -287,7 +235,7 @@ public class tree : MonoBehaviour
             if (s_currentAnim != newAnim)
             {
                 s_currentAnim = newAnim;
-                (transform).animation.CrossFade(newAnim, 3);
+                transform.animation.CrossFade(newAnim, 3);
             }
         }
         if (b_rotate)
@@ -296,9 +244,9 @@ public class tree : MonoBehaviour
             // sin(225°) is about -0.707, which gives t of about 0.146. At f_time 90, f_deg is 315
             // and t is again about 0.146. At f_time 180, f_deg is 405 and t is about 0.854. One
             // full swing from i_minAngle to i_maxAngle and back takes 360 seconds.
-            f_deg = (225 + (f_time * 1));
+            f_deg = 225 + f_time;
             f_time += Time.deltaTime;
-            f_tRotation = ((((Mathf.Sin(f_deg * 0.0174532924f)) + 1) / 2));
+            f_tRotation = (Mathf.Sin(f_deg * Mathf.Deg2Rad) + 1) / 2;
             // Only Z is interpolated; X and Y are read back from the current rotation so other
             // tilt is kept.
             tr_shadowRoot.localRotation = Quaternion.Lerp(Quaternion.Euler(tr_shadowRoot.localEulerAngles.x, tr_shadowRoot.localEulerAngles.y, i_minAngle), Quaternion.Euler(tr_shadowRoot.localEulerAngles.x, tr_shadowRoot.localEulerAngles.y, i_maxAngle), f_tRotation);
@@ -314,44 +262,32 @@ public class tree : MonoBehaviour
     {
         if (!b_ios)
         {
-            (tr_treeBranchA).gameObject.SetActive(true);
+            tr_treeBranchA.gameObject.SetActive(true);
         }
         f_fade += (f_value * Time.deltaTime);
-        (tr_treeTrunk).renderer.material.SetFloat("_Diff2Diff", f_fade);
-        float alphaA;
-        Color colorA;
+        tr_treeTrunk.renderer.material.SetFloat("_Diff2Diff", f_fade);
         if (!b_ios)
         {
             // Alpha is raised without clamping and may go past 1.
-            alphaA = ((((tr_treeBranchA).renderer.material.color).a) + (f_value * Time.deltaTime));
-            colorA = (tr_treeBranchA).renderer.material.color;
-            
-            
-            float newAlphaA = alphaA;
-            colorA.a = newAlphaA;
-            (tr_treeBranchA).renderer.material.color = colorA;
+            Color colorA = tr_treeBranchA.renderer.material.color;
+            colorA.a += f_value * Time.deltaTime;
+            tr_treeBranchA.renderer.material.color = colorA;
         }
-        if (f_winterDelay1 <= 0)
+        if (f_winterDelayLeft <= 0)
         {
-            float alphaB;
-            Color colorB;
-            alphaB = ((((tr_treeBranchB).renderer.material.color).a) - (f_value * Time.deltaTime));
-            colorB = (tr_treeBranchB).renderer.material.color;
-            
-            
-            float newAlphaB = alphaB;
-            colorB.a = newAlphaB;
-            (tr_treeBranchB).renderer.material.color = colorB;
+            Color colorB = tr_treeBranchB.renderer.material.color;
+            colorB.a -= f_value * Time.deltaTime;
+            tr_treeBranchB.renderer.material.color = colorB;
         }
         if (f_fade >= 1)
         {
-            if ((tr_treeBranchB).renderer.material.color.a <= 0)
+            if (tr_treeBranchB.renderer.material.color.a <= 0)
             {
                 f_fade = 0;
-                (tr_treeBranchB).renderer.material.SetFloat("_Diff2Diff", 0);
-                (tr_treeBranchB).gameObject.SetActive(false);
+                tr_treeBranchB.renderer.material.SetFloat("_Diff2Diff", 0);
+                tr_treeBranchB.gameObject.SetActive(false);
                 b_winter = false;
-                f_winterDelay1 = f_winterDelay;
+                f_winterDelayLeft = f_winterDelay;
             }
         }
     }
@@ -362,10 +298,10 @@ public class tree : MonoBehaviour
     /// </summary>
     public virtual void Spring()
     {
-        (tr_treeTrunk).renderer.material.SetFloat("_Diff2Diff", 1 - f_fade);
+        tr_treeTrunk.renderer.material.SetFloat("_Diff2Diff", 1 - f_fade);
         if (!b_ios)
         {
-            (tr_treeBranchA).renderer.material.SetFloat("_Diff2Diff", f_fade);
+            tr_treeBranchA.renderer.material.SetFloat("_Diff2Diff", f_fade);
         }
         f_fade += (f_value * Time.deltaTime);
         if (f_fade >= 1)
@@ -381,49 +317,37 @@ public class tree : MonoBehaviour
     /// </summary>
     public virtual void Summer()
     {
-        (tr_treeBranchB).gameObject.SetActive(true);
-        float alphaA;
-        Color colorA;
-        float alphaB;
-        Color colorB;
+        tr_treeBranchB.gameObject.SetActive(true);
         // The default f_summerDelay of 1 keeps BranchA fully visible for about a second while
         // BranchB fades in over it.
-        if (!b_ios && f_summerDelay1 <= 0)
+        if (!b_ios && f_summerDelayLeft <= 0)
         {
-            alphaA = ((((tr_treeBranchA).renderer.material.color).a) - (f_value * Time.deltaTime));
-            colorA = (tr_treeBranchA).renderer.material.color;
-            
-            
-            float newAlphaA = alphaA;
-            colorA.a = newAlphaA;
-            (tr_treeBranchA).renderer.material.color = colorA;
+            Color colorA = tr_treeBranchA.renderer.material.color;
+            colorA.a -= f_value * Time.deltaTime;
+            tr_treeBranchA.renderer.material.color = colorA;
         }
-        alphaB = ((((tr_treeBranchB).renderer.material.color).a) + (f_value * Time.deltaTime));
-        colorB = (tr_treeBranchB).renderer.material.color;
-        
-        
-        float newAlphaB = alphaB;
-        colorB.a = newAlphaB;
-        (tr_treeBranchB).renderer.material.color = colorB;
+        Color colorB = tr_treeBranchB.renderer.material.color;
+        colorB.a += f_value * Time.deltaTime;
+        tr_treeBranchB.renderer.material.color = colorB;
         if (!b_ios)
         {
-            if ((tr_treeBranchB).renderer.material.color.a >= 1)
+            if (tr_treeBranchB.renderer.material.color.a >= 1)
             {
-                if ((tr_treeBranchA).renderer.material.color.a <= 0)
+                if (tr_treeBranchA.renderer.material.color.a <= 0)
                 {
                     f_fade = 0;
-                    (tr_treeBranchA).renderer.material.SetFloat("_Diff2Diff", 0);
-                    (tr_treeBranchA).gameObject.SetActive(false);
+                    tr_treeBranchA.renderer.material.SetFloat("_Diff2Diff", 0);
+                    tr_treeBranchA.gameObject.SetActive(false);
                     b_summer = false;
-                    f_summerDelay1 = f_summerDelay;
+                    f_summerDelayLeft = f_summerDelay;
                 }
             }
         }
-        else if ((tr_treeBranchB).renderer.material.color.a >= 1)
+        else if (tr_treeBranchB.renderer.material.color.a >= 1)
         {
             f_fade = 0;
             b_summer = false;
-            f_summerDelay1 = f_summerDelay;
+            f_summerDelayLeft = f_summerDelay;
         }
     }
 
@@ -432,7 +356,7 @@ public class tree : MonoBehaviour
     /// </summary>
     public virtual void Fall()
     {
-        (tr_treeBranchB).renderer.material.SetFloat("_Diff2Diff", f_fade);
+        tr_treeBranchB.renderer.material.SetFloat("_Diff2Diff", f_fade);
         f_fade += (f_value * Time.deltaTime);
         if (f_fade >= 1)
         {
@@ -448,39 +372,35 @@ public class tree : MonoBehaviour
     public virtual string GetWeatherAnim(string as_weather)
     {
         string _namePlayingAnimation = null;
-        string weather = as_weather;
-        
-        if (weather == "Sunny") 
+        if (as_weather == "Sunny") 
         {
             _namePlayingAnimation = "Wind";
         }
-        else if (weather == "Fog") 
+        else if (as_weather == "Fog") 
         {
             _namePlayingAnimation = "Wind";
         }
-        else if (weather == "Rainbow") 
+        else if (as_weather == "Rainbow") 
         {
             _namePlayingAnimation = "Wind";
         }
-        else if (weather == "Rain") 
+        else if (as_weather == "Rain") 
         {
             _namePlayingAnimation = "Wind";
         }
-        else if (weather == "Snow") 
+        else if (as_weather == "Snow") 
         {
             _namePlayingAnimation = "Wind";
         }
-        else if (weather == "Storm") 
+        else if (as_weather == "Storm") 
         {
             _namePlayingAnimation = "Storm";
         }
-        else if (weather == "Blizzard") 
+        else if (as_weather == "Blizzard") 
         {
             _namePlayingAnimation = "Storm";
         }
         
         return _namePlayingAnimation;
     }
-
-    public virtual void Main()    {    }
 }
