@@ -82,14 +82,14 @@ public class loadSaveMenu : MonoBehaviour{
 		b_backEnabled = false;
 	}
 	public virtual void WindowFunction ( int windowID){
-		int i;
-		int h;
-		int m;
-		string s = null;
-		string t;
-		Texture w;
-		string x;
-		int l;
+		int i_hours;
+		int i_minutes;
+		int i_seconds;
+		string s_label;
+		string s_minutes;
+		Texture t_icon;
+		string s_character;
+		int i_slot;
 		if (profile.b_hiRes){
 			if (profile.currentBuilding == String.Empty) GUI.DrawTexture(new Rect(0, -global.f_bgOffsetY, i_width, i_width * 0.75f), t_background);
 			if (i_height >= 768){
@@ -98,33 +98,33 @@ public class loadSaveMenu : MonoBehaviour{
 				Graphics.DrawTexture (new Rect(19, 16, 512, 256), t_headerHiRes);
 				Graphics.DrawTexture (new Rect(151, -20, 248, 230), t_headerIcon);
 				GUI.Label (new Rect(0, 200, 550, 65), s_headerLabel);
-				l = 0;
-				for (; l <= 4 ; l++){
+				i_slot = 0;
+				for (; i_slot <= 4 ; i_slot++){
 					// The "0" prefix makes a missing or empty value parse to 0.
-					if (profile.h_saveData.ContainsKey ("i_seconds" + l)) m = UnityBuiltins.parseInt ("0" + profile.h_saveData ["i_seconds" + l]);
-					else m = 0;
-					// For example 7500 s gives i = 2 hours and m = 300, so h = 5 and the slot
+					if (profile.h_saveData.ContainsKey ("i_seconds" + i_slot)) i_seconds = UnityBuiltins.parseInt ("0" + profile.h_saveData ["i_seconds" + i_slot]);
+					else i_seconds = 0;
+					// For example 7500 s gives 2 hours with 300 s left, so 5 minutes, and the slot
 					// shows "02:05".
-					i = m / 3600;
-					m = m - i * 3600;
-					h = m / 60;
+					i_hours = i_seconds / 3600;
+					i_seconds = i_seconds - i_hours * 3600;
+					i_minutes = i_seconds / 60;
 					// A slot is empty only when it holds no play time at all.
-					if (i == 0 && m == 0) s = dictionary.GetWord ("M_Empty", profile.language, 2);
+					if (i_hours == 0 && i_seconds == 0) s_label = dictionary.GetWord ("M_Empty", profile.language, 2);
 					else{
-						s = "0" + i;
+						s_label = "0" + i_hours;
 						// This keeps the last two digits, giving zero-padded hours and minutes.
-						s = s.Substring (s.Length - 2, 2) + ":";
-						t = "0" + h;
-						t = t.Substring (t.Length - 2, 2);
-						s += t;
-						x = (string)profile.h_saveData ["s_character" + l];
-						w = x == "Girl" ? t_girl : t_boy;
-						GUI.Label (new Rect(94, 290 + l * 80, 64, 64), w, "buttonEmpty");
+						s_label = s_label.Substring (s_label.Length - 2, 2) + ":";
+						s_minutes = "0" + i_minutes;
+						s_minutes = s_minutes.Substring (s_minutes.Length - 2, 2);
+						s_label += s_minutes;
+						s_character = (string)profile.h_saveData ["s_character" + i_slot];
+						t_icon = s_character == "Girl" ? t_girl : t_boy;
+						GUI.Label (new Rect(94, 290 + i_slot * 80, 64, 64), t_icon, "buttonEmpty");
 					}
 					// When saving every slot is clickable; when loading only non-empty slots are.
-					GUI.enabled = !b_loadSave || (b_loadSave && (i != 0 || m != 0));
-					if (GUI.Button (new Rect(10, 290 + l * 80, 530, 70), s, "buttonEmpty")){
-						StartCoroutine(Button (l));
+					GUI.enabled = !b_loadSave || (b_loadSave && (i_hours != 0 || i_seconds != 0));
+					if (GUI.Button (new Rect(10, 290 + i_slot * 80, 530, 70), s_label, "buttonEmpty")){
+						StartCoroutine(Button (i_slot));
 					}
 					GUI.enabled = true;
 				}
@@ -136,27 +136,27 @@ public class loadSaveMenu : MonoBehaviour{
 				Graphics.DrawTexture (new Rect(65, 12, 410, 205), t_headerHiRes);
 				Graphics.DrawTexture (new Rect(176, -20, 198, 184), t_headerIcon);
 				GUI.Label (new Rect(0, 150, 550, 65), s_headerLabel);
-				l = 0;
-				for (; l <= 4 ; l++){
-					if (profile.h_saveData.ContainsKey ("i_seconds" + l)) m = UnityBuiltins.parseInt ("0" + profile.h_saveData ["i_seconds" + l]);
-					else m = 0;
-					i = m / 3600;
-					m = m - i * 3600;
-					h = m / 60;
-					if (i == 0 && m == 0) s = dictionary.GetWord ("M_Empty", profile.language, 2);
+				i_slot = 0;
+				for (; i_slot <= 4 ; i_slot++){
+					if (profile.h_saveData.ContainsKey ("i_seconds" + i_slot)) i_seconds = UnityBuiltins.parseInt ("0" + profile.h_saveData ["i_seconds" + i_slot]);
+					else i_seconds = 0;
+					i_hours = i_seconds / 3600;
+					i_seconds = i_seconds - i_hours * 3600;
+					i_minutes = i_seconds / 60;
+					if (i_hours == 0 && i_seconds == 0) s_label = dictionary.GetWord ("M_Empty", profile.language, 2);
 					else{
-						s = "0" + i;
-						s = s.Substring (s.Length - 2, 2) + ":";
-						t = "0" + h;
-						t = t.Substring (t.Length - 2, 2);
-						s += t;
-						x = (string)profile.h_saveData ["s_character" + l];
-						w = x == "Girl" ? t_girl : t_boy;
-						GUI.Label (new Rect(94, 240 + l * 70, 64, 64), w, "buttonEmpty");
+						s_label = "0" + i_hours;
+						s_label = s_label.Substring (s_label.Length - 2, 2) + ":";
+						s_minutes = "0" + i_minutes;
+						s_minutes = s_minutes.Substring (s_minutes.Length - 2, 2);
+						s_label += s_minutes;
+						s_character = (string)profile.h_saveData ["s_character" + i_slot];
+						t_icon = s_character == "Girl" ? t_girl : t_boy;
+						GUI.Label (new Rect(94, 240 + i_slot * 70, 64, 64), t_icon, "buttonEmpty");
 					}
-					GUI.enabled = !b_loadSave || (b_loadSave && (i != 0 || m != 0));
-					if (GUI.Button (new Rect(10, 240 + l * 70, 530, 70), s, "buttonEmpty")){
-						StartCoroutine(Button (l));
+					GUI.enabled = !b_loadSave || (b_loadSave && (i_hours != 0 || i_seconds != 0));
+					if (GUI.Button (new Rect(10, 240 + i_slot * 70, 530, 70), s_label, "buttonEmpty")){
+						StartCoroutine(Button (i_slot));
 					}
 					GUI.enabled = true;
 				}
