@@ -61,11 +61,9 @@ public class languageMenu : MonoBehaviour{
 	public GameObject go_dictionary;
 	public GameObject go_musicCenter;
 	public virtual IEnumerator SelectLanguage ( string as_language){
-		float f_length;
-		f_length = 0;
 		// The choice is applied only after the button sound has finished, so the sound is not cut
 		// off when this object deactivates.
-		f_length = profile.PlayAudioClip ("Button", transform.position, profile.f_soundVolume);
+		float f_length = profile.PlayAudioClip ("Button", transform.position, profile.f_soundVolume);
 		yield return new WaitForSeconds (f_length);
 		profile.language = as_language;
 		go_menu.SetActive (true);

@@ -48,8 +48,7 @@ public class levelLoader : MonoBehaviour{
 		if(global.b_retina) GUIUtility.ScaleAroundPivot(new Vector2(2, 2),new Vector2(0, 0));
 		if (b_guiTexture){
 			GUI.depth = -9;
-			Color color_;
-			color_ = GUI.color;
+			Color color_ = GUI.color;
 			color_.a = f_alpha;
 			GUI.color = color_;
 			GUI.DrawTexture(new Rect(0, 0, i_width, i_height), t_texture);
@@ -70,13 +69,13 @@ public class levelLoader : MonoBehaviour{
 		if (b_fade){
 			f_alpha += f_fade * Time.deltaTime;
 			// A negative f_fade fades the overlay out, and it is hidden once alpha reaches 0.
-			if (f_alpha <= 0.000000f && f_fade < 0.000000f){
+			if (f_alpha <= 0 && f_fade < 0){
 				b_fade = false;
 				b_guiTexture = false;
 			}
 			// A positive f_fade fades to black; once fully opaque the level loads and the loading
 			// screen shows.
-			if (f_alpha >= 1 && f_fade > 0.000000f){
+			if (f_alpha >= 1 && f_fade > 0){
 				b_fade = false;
 				b_loading = true;
 				mouseCursor.SetTooltip (false, String.Empty);
@@ -118,12 +117,10 @@ public class levelLoader : MonoBehaviour{
 		if (Application.loadedLevelName != "TitleMenu" && !Application.loadedLevelName.Contains ("Training"))global.b_autoSaveEnabled = true;
 	}
 	public virtual void LoadLevelName ( string as_levelName){
-		int a;
-		a = 0;
 		// The int overload of Range excludes the upper bound, so tips 01 to 11 are used, formatted
 		// with two digits.
-		a = UnityEngine.Random.Range (1, 12);
-		s_loadingTip = dictionary.GetWord ("LoadingTip_" + a.ToString ("00"), profile.language, 2);
+		int i_tip = UnityEngine.Random.Range (1, 12);
+		s_loadingTip = dictionary.GetWord ("LoadingTip_" + i_tip.ToString ("00"), profile.language, 2);
 		b_guiTexture = true;
 		profile.b_ready = false;
 		f_fade = f_fadeRate; 
@@ -139,10 +136,8 @@ public class levelLoader : MonoBehaviour{
 		return;
 	}
 	public virtual void ShowTutorial (){
-		string s;
-		s = null;
 		// The "*" separates the title from the tutorial body text.
-		s = dictionary.GetWord ("M_" + profile.currentBuilding, profile.language, 2) + "*";
+		string s = dictionary.GetWord ("M_" + profile.currentBuilding, profile.language, 2) + "*";
 		if (profile.currentBuilding != "Training") s += dictionary.GetWord ("M_" + profile.currentBuilding + "InsideTutorial", profile.language, 3);
 		else s += dictionary.GetWord ("M_" + profile.currentBuilding + "InsideTutorial_iOS", profile.language, 3);
 		go_tutorial.SendMessage ("InitTutorialPages", s);

@@ -187,12 +187,10 @@ public class loadSaveMenu : MonoBehaviour{
 		gameObject.SetActive (false);
 	}
 	public virtual IEnumerator Button ( int ai_idx){
-		float f_length;
-		f_length = 0;
 		// Buttons are disabled while the sound plays, so double clicks are prevented.
 		b_buttonsEnabled = false;
 		gameObject.SendMessage ("SetEscape", false, SendMessageOptions.DontRequireReceiver);
-		f_length = profile.PlayAudioClip ("Button", transform.position, profile.f_soundVolume);
+		float f_length = profile.PlayAudioClip ("Button", transform.position, profile.f_soundVolume);
 		yield return new WaitForSeconds (f_length);
 		// Coming from the character menu, the chosen slot starts a new game instead of a load or
 		// save.
