@@ -115,7 +115,7 @@ public class Competitior : MonoBehaviour
 				{
 					// Example: with 3 laps on a 1000 m track, being on lap 2 at 400 m gives
 					// (1000+400)/3000, about 0.47.
-					return ((float)(lap-1) * Track.Instance.length + CurrentPosition()) / ((float)Track.Instance.laps * Track.Instance.length);
+					return ((lap-1) * Track.Instance.length + CurrentPosition()) / (Track.Instance.laps * Track.Instance.length);
 				}
 				else
 				{
@@ -219,7 +219,7 @@ public class Competitior : MonoBehaviour
 		ar_rect.width -= 100;
 		
 		// Draw laps
-		float f_wLap = 1.0f / (float)Track.Instance.laps;
+		float f_wLap = 1.0f / Track.Instance.laps;
 		for(int i = 0; i < Track.Instance.laps; i++)
 		{
 			GUI.Box(new Rect(ar_rect.x+(i*ar_rect.width*f_wLap), ar_rect.y, ar_rect.width*f_wLap, ar_rect.height), 

@@ -16,7 +16,6 @@ public class PlayerNetwork : Photon.MonoBehaviour
 	internal PhotonPlayer player;
 	internal int myID;
 	private string s_playerName;
-	private string temp;
 	
 	private bool firstSync = true;
 	private Vector3 correctPlayerPos = Vector3.zero;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Diagnostics;
 
 public class Timer : MonoBehaviour
 {
@@ -117,7 +116,7 @@ public class Timer : MonoBehaviour
 	
 	public void StartTimer()
 	{
-		UnityEngine.Debug.Log("StartTimer");
+		Debug.Log("StartTimer");
 		
 		// The rider stays frozen until Update sees the Race game state.
 		OnFreezePlayer();
@@ -236,7 +235,7 @@ public class Timer : MonoBehaviour
 		ar_rect.width -= 100;
 		
 		// Draw laps
-		float f_wLap = 1.0f / (float)Track.Instance.laps;
+		float f_wLap = 1.0f / Track.Instance.laps;
 		for(int i = 0; i < Track.Instance.laps; i++)
 		{
 			GUI.Box(new Rect(ar_rect.x+(i*ar_rect.width*f_wLap), ar_rect.y, ar_rect.width*f_wLap, ar_rect.height), 
