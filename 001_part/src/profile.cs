@@ -25,9 +25,9 @@ public class profile : MonoBehaviour{
 		// The profile lives across levels, since it counts the play time.
 		DontDestroyOnLoad (gameObject);
 		h_saveData = new Hashtable();
-		for (int l = 0; l <= 4; l++){
-			foreach (string s in s_slotKeys){
-				if (PlayerPrefs.HasKey (s + l)) h_saveData [s + l] = PlayerPrefs.GetString (s + l);
+		for (int i_slot = 0; i_slot <= 4; i_slot++){
+			foreach (string s_key in s_slotKeys){
+				if (PlayerPrefs.HasKey (s_key + i_slot)) h_saveData [s_key + i_slot] = PlayerPrefs.GetString (s_key + i_slot);
 			}
 		}
 	}
@@ -44,7 +44,7 @@ public class profile : MonoBehaviour{
 		h_saveData ["s_character" + ai_slot] = s_character;
 		h_saveData ["s_season" + ai_slot] = s_season;
 		h_saveData ["s_weather" + ai_slot] = s_weather;
-		foreach (string s in s_slotKeys) PlayerPrefs.SetString (s + ai_slot, (string)h_saveData [s + ai_slot]);
+		foreach (string s_key in s_slotKeys) PlayerPrefs.SetString (s_key + ai_slot, (string)h_saveData [s_key + ai_slot]);
 		PlayerPrefs.Save ();
 	}
 	public virtual void LoadGame ( int ai_slot){
