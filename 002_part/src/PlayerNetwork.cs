@@ -44,9 +44,10 @@ public class PlayerNetwork : Photon.MonoBehaviour
 		
 		Global.l_players.Add( new SMCMultiPlayer(player) );
 		
+		Transform tr_start = GameNetworkMgr.instance.tr_startPositions[(myID-1) % GameNetworkMgr.instance.tr_startPositions.Length];
 		GameObject go_player = Instantiate(GameNetworkMgr.instance.playerPrefab, 
-										GameNetworkMgr.instance.tr_startPositions[(myID-1) % GameNetworkMgr.instance.tr_startPositions.Length].position, 
-										GameNetworkMgr.instance.tr_startPositions[(myID-1) % GameNetworkMgr.instance.tr_startPositions.Length].rotation)
+										tr_start.position, 
+										tr_start.rotation)
 							as GameObject;
 		
 		PlayerSetup playerSetup = go_player.GetComponent<PlayerSetup>();
